@@ -118,7 +118,7 @@ namespace LineDrawPuzzle
                             // Inside this branch, a lower line length counts as better, so the
                             // smaller of the new score and the stored score is written. The stored
                             // value is written as it was parsed.
-                            if (highScoreList.Count() - 1 > counter && highScoreList.ElementAt(0) != null)
+                            if (highScoreList.Count() > counter && highScoreList.ElementAt(0) != null)
                             {
                                 if (item < float.Parse(highScoreList[counter].ToString()))
                                 {

@@ -73,7 +73,7 @@ namespace LineDrawPuzzle
             
             // GameOverPage compares a new total against currentHighscoreTotal before saving it.
             // When parsing fails, the stored best counts as 0.
-            if (!float.TryParse(txtHighScoreTotal.Text, out currentHighscoreTotal))
+            if (!float.TryParse(txtHighScoreTotal.Text.Replace("All levels: ", ""), out currentHighscoreTotal))
             {
               
                 currentHighscoreTotal = 0;
