@@ -112,15 +112,19 @@ namespace LineDrawPuzzle.Tests
             phone.RunFrame();
         }
 
-        /// <summary>Presses at from, drags halfway (one frame there) and releases at to.</summary>
+        /// <summary>Presses at from, moves to to in steps of about 20 px, one frame each, releases there and runs one frame more.</summary>
         public static void Drag(this Handset phone, Vector2 from, Vector2 to)
         {
             phone.Touch(TouchLocationState.Pressed, from);
             phone.RunFrame();
-            phone.RunFrame();
-            phone.Touch(TouchLocationState.Moved, Vector2.Lerp(from, to, 0.5f));
-            phone.RunFrame();
+            int steps = (int)Math.Ceiling(Vector2.Distance(from, to) / 20);
+            for (int i = 1; i <= steps; i++)
+            {
+                phone.Touch(TouchLocationState.Moved, Vector2.Lerp(from, to, (float)i / steps));
+                phone.RunFrame();
+            }
             phone.Touch(TouchLocationState.Released, to);
+            phone.RunFrame();
             phone.RunFrame();
         }
 
