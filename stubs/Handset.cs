@@ -36,7 +36,7 @@ namespace Microsoft.Phone
 
         private readonly ConcurrentQueue<string> typed = new ConcurrentQueue<string>();
         private Application app;
-        private string firstPage;
+        private readonly string firstPage;
         private bool fingerDown, escapeDown, deactivated, closed;
         private Vector2 finger;
 
@@ -49,7 +49,7 @@ namespace Microsoft.Phone
             Window.Title = "Handset";
         }
 
-        public PhoneApplicationFrame Frame => PhoneApplicationFrame.created;
+        private PhoneApplicationFrame Frame => PhoneApplicationFrame.created;
 
         protected override void Initialize()
         {
