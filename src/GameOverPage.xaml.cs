@@ -64,12 +64,13 @@ namespace LineDrawPuzzle
 
         /// <summary>
         /// From the results page, Back goes forward to the menu instead of returning to the
-        /// finished game.
+        /// finished game, so the Back key's own navigation is cancelled.
         /// </summary>
         protected override void OnBackKeyPress(System.ComponentModel.CancelEventArgs e)
         {
             if (NavigationService.CurrentSource.ToString().Equals("/GameOverPage.xaml") || NavigationService.CurrentSource.ToString().Equals("/GamePage.xaml"))
             {
+                e.Cancel = true;
                 NavigationService.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
             }
         }

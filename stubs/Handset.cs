@@ -139,13 +139,12 @@ namespace Microsoft.Phone
             return button != null;
         }
 
-        /// <summary>The Back key: the page may cancel or navigate; else the frame goes back, and on the first page the app closes.</summary>
+        /// <summary>The Back key: the page may cancel it; else the frame goes back, even when the page navigated, and on the first page the app closes.</summary>
         public void Back()
         {
-            PhoneApplicationPage page = Frame.Content;
             var args = new CancelEventArgs();
-            page.OnBackKeyPress(args);
-            if (args.Cancel || Frame.Content != page) return;
+            Frame.Content.OnBackKeyPress(args);
+            if (args.Cancel) return;
             if (Frame.CanGoBack) Frame.GoBack();
             else Close();
         }
