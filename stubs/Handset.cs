@@ -13,6 +13,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Navigation;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
 using Microsoft.Xna.Framework;
@@ -161,9 +162,11 @@ namespace Microsoft.Phone
             closed = true;
         }
 
+        /// <summary>Switching to another app leaves the shown page, and coming back enters it again.</summary>
         public void Deactivate()
         {
             deactivated = true;
+            Frame.Content.OnNavigatedFrom(new NavigationEventArgs(null, new Uri("app://external/")));
             PhoneApplicationService.Current.RaiseDeactivated();
         }
 
@@ -171,6 +174,7 @@ namespace Microsoft.Phone
         {
             deactivated = false;
             PhoneApplicationService.Current.RaiseActivated();
+            Frame.Content.OnNavigatedTo(new NavigationEventArgs(Frame.Content, Frame.CurrentSource));
         }
 
         protected override void OnDeactivated(object sender, EventArgs args)

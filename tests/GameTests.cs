@@ -116,6 +116,8 @@ namespace LineDrawPuzzle.Tests
                 phone.Chain(One);
                 Assert.Equal(ArrowBlue, phone.Pixel(Phone.Arrow));
                 phone.Tap(Phone.Arrow);
+                phone.Deactivate();
+                phone.Activate();
                 Assert.Equal(266, GamePage.highscoreInFloat[0], 0.5);
                 Assert.Equal(Hint, Said(phone, Phone.Question));
 
@@ -127,6 +129,8 @@ namespace LineDrawPuzzle.Tests
                 Vector2[] three = Phone.Levels[2];
                 phone.Drag(three[0], three[1]);
                 phone.Drag(three[2], three[3]);
+                phone.Deactivate();
+                phone.Activate();
                 Assert.Equal(Refused, Said(phone, Phone.Arrow));
                 phone.Drag(three[1], three[2]);
                 Assert.Equal("", Said(phone, Phone.Arrow));
