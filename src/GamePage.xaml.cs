@@ -219,6 +219,11 @@ namespace LineDrawPuzzle
                 {
                     if (touch.State == TouchLocationState.Pressed)
                     {                        
+                        // A new touch keeps no end dot or preview from a touch that ended without
+                        // a line, such as one released on the dot it started from.
+                        endDot.X = 0;
+                        endDot.Y = 0;
+                        currentLineBeeingDrawn = false;
                         foreach (var dot in pointPoisitionCollection)
                         {
                             // DistanceSquared is compared against squared radii. 2000 is about 45

@@ -36,6 +36,16 @@ namespace LineDrawPuzzle.Tests
                 phone.RunFrame();
                 phone.Drag(new Vector2(100, 100), new Vector2(400, 100));
                 phone.Drag(One[0], new Vector2(400, 600));
+                phone.Touch(TouchLocationState.Pressed, One[0]);
+                phone.RunFrame();
+                foreach (Vector2 at in new[] { One[0] + new Vector2(0, 20), One[0] + new Vector2(0, 100), One[0] })
+                {
+                    phone.Touch(TouchLocationState.Moved, at);
+                    phone.RunFrame();
+                }
+                phone.Touch(TouchLocationState.Released, One[0]);
+                phone.RunFrame();
+                phone.Drag(One[1], new Vector2(400, 600));
                 Assert.Equal(Color.White, phone.Pixel(Between));
                 Assert.Equal(Hint, Said(phone, Phone.Question));
             });
