@@ -204,6 +204,9 @@ namespace LineDrawPuzzle
             // sharing mode.
             this.timer.Stop();
             GraphicsDeviceExtensions.SetSharingMode(SharedGraphicsDeviceManager.Current.GraphicsDevice, false);
+            // OnNavigatedTo makes both batches again.
+            this.spriteBatch.Dispose();
+            this.primitiveBatch.Dispose();
             base.OnNavigatedFrom(e);
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -8,7 +9,7 @@ namespace LineDrawPuzzle
     /// Draws the vertices added since Begin as one primitive type, in the screen pixels of the
     /// 480x800 page.
     /// </summary>
-    public class PrimitiveBatch
+    public class PrimitiveBatch : IDisposable
     {
         private readonly GraphicsDevice device;
         private readonly BasicEffect effect;
@@ -49,6 +50,11 @@ namespace LineDrawPuzzle
                 effect.CurrentTechnique.Passes[0].Apply();
                 device.DrawUserPrimitives(primitiveType, vertices.ToArray(), 0, primitiveCount);
             }
+        }
+
+        public void Dispose()
+        {
+            effect.Dispose();
         }
     }
 }
