@@ -70,7 +70,7 @@ namespace LineDrawPuzzle
         {
             // Sharing mode hands the graphics device to XNA so this Silverlight page can be drawn
             // with SpriteBatch. OnNavigatedFrom turns it off again.
-            GraphicsDeviceExtensions.SetSharingMode(SharedGraphicsDeviceManager.Current.GraphicsDevice, true);
+            SharedGraphicsDeviceManager.Current.GraphicsDevice.SetSharingMode(true);
             primitiveBatch = new PrimitiveBatch(SharedGraphicsDeviceManager.Current.GraphicsDevice);
 
             this.spriteBatch = new SpriteBatch(SharedGraphicsDeviceManager.Current.GraphicsDevice);
@@ -203,7 +203,7 @@ namespace LineDrawPuzzle
             // Stopping the timer first means no Update or Draw runs after the device leaves
             // sharing mode.
             this.timer.Stop();
-            GraphicsDeviceExtensions.SetSharingMode(SharedGraphicsDeviceManager.Current.GraphicsDevice, false);
+            SharedGraphicsDeviceManager.Current.GraphicsDevice.SetSharingMode(false);
             // OnNavigatedTo makes both batches again.
             this.spriteBatch.Dispose();
             this.primitiveBatch.Dispose();
