@@ -46,9 +46,8 @@ namespace LineDrawPuzzle
 
            
 
-            foreach (float s in GamePage.highscoreInFloat)
+            foreach (float item in GamePage.highscoreInFloat)
             {
-                float item = (float)s;
                 listBoxRecentScores.Items.Add("Level " + levelCounter.ToString() + ": " + Truncate(item));
                 levelCounter++;
             }
@@ -111,11 +110,8 @@ namespace LineDrawPuzzle
                 {
                     using (StreamWriter writer = new StreamWriter(storeFile))
                     {
-                        foreach (float score in GamePage.highscoreInFloat)
+                        foreach (float item in GamePage.highscoreInFloat)
                         {
-
-                            float item = (float)score;
-
                             // Inside this branch, a lower line length counts as better, so the
                             // smaller of the new score and the stored score is written. The stored
                             // value is written as it was parsed.
@@ -177,9 +173,8 @@ namespace LineDrawPuzzle
         /// </summary>
         private float Truncate(float value)
         {
-            var tmp = Convert.ToDecimal(value);
             // ToString and float.Parse both use the current culture, so the text round-trips.
-            return float.Parse((decimal.Truncate(tmp)).ToString());
+            return float.Parse(decimal.Truncate(Convert.ToDecimal(value)).ToString());
         }
     }
 }
