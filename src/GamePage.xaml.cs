@@ -91,24 +91,21 @@ namespace LineDrawPuzzle
 
             // The per-level scores and their total are static, so the closing page can read them.
             // They restart from empty when a new game starts, not when this page is entered again.
+            // The lists must exist before the timer starts, because OnUpdate and OnDraw read them
+            // on the first tick. Entering the page again keeps the level's lines and dots.
             if (level == 0)
             {
                 highscoreInFloat = new List<float>();
                 highscoreTotalInFloat = 0;
+                permanentLinesCordsCollection = new List<Vector2>();
+                supportDotCordsCollection = new List<Vector2>();
+                supportDotCordsCollectionChangable = new List<Vector2>();
             }
 
             // AssignDots needs the dot texture loaded above, because it offsets each position by
             // half that texture's size.
             AssignDots();
 
-            // These lists must exist before the timer starts, because OnUpdate and OnDraw read
-            // them on the first tick. Entering the page again keeps the level's lines and dots.
-            if (permanentLinesCordsCollection == null)
-            {
-                permanentLinesCordsCollection = new List<Vector2>();
-                supportDotCordsCollection = new List<Vector2>();
-                supportDotCordsCollectionChangable = new List<Vector2>();
-            }
             this.timer.Start();
 
             base.OnNavigatedTo(e);
